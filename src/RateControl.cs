@@ -51,6 +51,12 @@ public class RateControl : MonoBehaviour {
     }
 
     void Awake() {
+        instance = this;
+        EventCount = PlayerPrefs.GetInt("EventCount", 0);
+        StartCount = PlayerPrefs.GetInt("StartCount", 0);
+        DontAsk = PlayerPrefs.GetInt("DontAsk", 0) == 1;
+        ShowCount = PlayerPrefs.GetInt("ShowCount", 0);
+        LastVersionRated = PlayerPrefs.GetString("LastVersionRated", string.Empty);
     }
 
     IEnumerator CheckRateScreen() {
@@ -74,6 +80,7 @@ public class RateControl : MonoBehaviour {
     }
 
     void Start() {
+        StartCoroutine(CheckRateScreen());
     }
 
     void Update() {

@@ -1,0 +1,3 @@
+public enum LevelPowerUps {
+    Wand, Torch, Stake, Whirlwind, Hammer, Lightning
+}

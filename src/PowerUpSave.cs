@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class PowerUpSave {
+    public LevelPowerUps PowerUp;
+    public int Level = 1;
+}

@@ -1,0 +1,3 @@
+public enum Publisher {
+    GoogleAndroidFree, GoogleAndroidFull, iOSFree, iOSFull, AndroidAmazon, WindowsStore, Steam
+}

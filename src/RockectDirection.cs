@@ -1,0 +1,3 @@
+public enum RockectDirection {
+    Left, Right, Up, Down
+}

@@ -1,0 +1,3 @@
+public enum TokenPattern {
+    None, Web, Ice, Metal, Rock
+}
