@@ -25,7 +25,11 @@ public static class Scenes
     static GameObject Obj(string name, GameObject parent, bool rect = false)
     {
         var go = rect ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent.transform);
+        if (parent != null)
+        {
+            go.transform.SetParent(parent.transform);
+            go.transform.localPosition = Vector3.zero;
+        }
         return go;
     }
 

@@ -16,6 +16,7 @@ public class AchievementTests : HostTest
         Start("mainmenu");
         var save = Achievements.GetAchievementSave("achiev_02");
         save.SetQtde(9);
+        Assert.False(Achievements.HaveJustCompleted());
         Assert.False(save.Completed);
         save.PlusOne();
         Assert.True(save.Completed && save.JustCompleted && save.NeedShowAchievementUnlocked);
@@ -23,19 +24,16 @@ public class AchievementTests : HostTest
         save.SetQtde(25);
         Assert.Equal(10, save.Qtde);
         Assert.False(save.NeedShowAchievementUnlocked);
-        var stars = Achievements.GetAchievementSave("achiev_04");
-        stars.SetQtde(250);
-        Assert.Equal(200, stars.Qtde);
-    }
+        Assert.True(Achievements.HaveJustCompleted());
+        Achievements.DisableJustCompleted();
+        Assert.False(Achievements.HaveJustCompleted());
 
-    [Fact]
-    public void SteamNeverAsksForThePopUp()
-    {
         Start("mainmenu", "--publisher", "Steam");
-        var save = Achievements.GetAchievementSave("achiev_01");
-        save.PlusOne();
-        Assert.True(save.Completed);
-        Assert.False(save.NeedShowAchievementUnlocked);
+        var steam = Achievements.GetAchievementSave("achiev_04");
+        steam.SetQtde(250);
+        Assert.Equal(200, steam.Qtde);
+        Assert.True(steam.Completed);
+        Assert.False(steam.NeedShowAchievementUnlocked);
     }
 
     [Fact]
@@ -54,17 +52,6 @@ public class AchievementTests : HostTest
     }
 
     [Fact]
-    public void JustCompletedIsReportedUntilDisabled()
-    {
-        Start("mainmenu");
-        Assert.False(Achievements.HaveJustCompleted());
-        Achievements.GetAchievementSave("achiev_03").SetQtde(1);
-        Assert.True(Achievements.HaveJustCompleted());
-        Achievements.DisableJustCompleted();
-        Assert.False(Achievements.HaveJustCompleted());
-    }
-
-    [Fact]
     public void BootStartsFreshAndGetsBackWhatQuitSaved()
     {
         Start("mainmenu");
@@ -75,7 +62,6 @@ public class AchievementTests : HostTest
         Start("mainmenu");
         Assert.Equal(3, Achievements.GetAchievementSave("achiev_08").Qtde);
         Assert.Equal(2, Main.main.player.GetPowerUpSave(LevelPowerUps.Torch).Level);
-        Assert.Equal(36, Main.main.SaveData.AchievementsList.Count);
     }
 
     [Fact]

@@ -27,7 +27,6 @@ public class CrossPromotionTests : HostTest
             "{\"Name\":\"River Run\",\"AvatarImageName\":\"river.png\",\"Platforms\":[{\"GamePlatform\":0}]}," +
             "{\"Name\":\"Escape\",\"AvatarImageName\":\"../../escape.png\",\"Platforms\":[{\"GamePlatform\":0}]}]}");
         File.Copy(Path.Combine(shipped, "Avatar", "gem_garden.png"), Path.Combine(source, "avatar", "river.png"));
-        File.Copy(Path.Combine(shipped, "Avatar", "gem_garden.png"), Path.Combine(source, "escape.png"));
         return source;
     }
 

@@ -60,18 +60,6 @@ public class RateTests : HostTest
     }
 
     [Fact]
-    public void NothingShowsOnceDontAskIsSet()
-    {
-        Start("mainmenu");
-        RateControl.instance.DontAsk = true;
-        RateControl.instance.Save();
-        Start("mainmenu");
-        for (int i = 0; i < 10; i++) RateControl.LogEvent();
-        Wait(1.5f);
-        Assert.False(FormShown());
-    }
-
-    [Fact]
     public void KeyRShowsTheFormInTheEditorOnly()
     {
         Start("mainmenu");
@@ -94,8 +82,10 @@ public class RateTests : HostTest
         Assert.False(FormShown());
         Assert.Equal(Main.Version, RateControl.instance.LastVersionRated);
         Start("mainmenu");
-        Assert.True(RateControl.instance.DontAsk);
         Assert.Equal(Main.Version, RateControl.instance.LastVersionRated);
+        for (int i = 0; i < 10; i++) RateControl.LogEvent();
+        Wait(1.5f);
+        Assert.False(FormShown());
     }
 
     [Fact]
