@@ -34,7 +34,6 @@ namespace DG.Tweening
         public Tween SetLoops(int value, LoopType type = LoopType.Restart) { loops = value; loopType = type; return this; }
         public Tween SetRelative(bool value = true) { relative = value; return this; }
         public Tween OnComplete(TweenCallback action) { onComplete = action; return this; }
-        public void Kill() { killed = true; }
 
         internal void Step(float dt)
         {

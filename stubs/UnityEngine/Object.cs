@@ -70,7 +70,6 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return activeSelfValue; } }
         public bool activeInHierarchy { get { return activeSelfValue && !asset && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 

@@ -21,7 +21,6 @@ namespace UnityEngine
         public Transform root { get { return parentValue != null ? parentValue.root : this; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public int GetSiblingIndex() { return parentValue != null ? parentValue.children.IndexOf(this) : 0; }
 
         public void SetParent(Transform newParent)
         {
