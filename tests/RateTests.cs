@@ -9,6 +9,13 @@ public class RateTests : HostTest
         return GameObject.Find("formRate") != null;
     }
 
+    void StartWithTheFormAsked(params string[] args)
+    {
+        Start(args);
+        RateControl.instance.NeedShowRateScreen = true;
+        Wait(1.5f);
+    }
+
     [Fact]
     public void TheThirdLaunchShowsTheForm()
     {
@@ -73,9 +80,7 @@ public class RateTests : HostTest
     [Fact]
     public void RateNowOpensTheStoreAndNeverAsksAgain()
     {
-        Start("mainmenu", "--publisher", "AndroidAmazon");
-        RateControl.instance.NeedShowRateScreen = true;
-        Wait(1.5f);
+        StartWithTheFormAsked("mainmenu", "--publisher", "AndroidAmazon");
         Printed();
         Run("send formRate RateNow");
         Assert.Contains("open: amzn://apps/android?p=" + Application.bundleIdentifier, Printed());
@@ -113,9 +118,7 @@ public class RateTests : HostTest
     [Fact]
     public void NoThanksStopsAskingAndRemindLaterKeepsCounting()
     {
-        Start("mainmenu");
-        RateControl.instance.NeedShowRateScreen = true;
-        Wait(1.5f);
+        StartWithTheFormAsked("mainmenu");
         Run("send formRate RemindLater");
         Assert.False(FormShown() || RateControl.instance.DontAsk);
         for (int i = 0; i < 10; i++) RateControl.LogEvent();
@@ -129,9 +132,7 @@ public class RateTests : HostTest
     [Fact]
     public void TheButtonPulsesWhileTheFormShows()
     {
-        Start("mainmenu");
-        RateControl.instance.NeedShowRateScreen = true;
-        Wait(1.5f);
+        StartWithTheFormAsked("mainmenu");
         var button = RateControl.instance.formRate.btRateNow.transform;
         Wait(0.5f);
         Assert.InRange(button.localScale.x, 1.01f, 1.15f);

@@ -51,13 +51,18 @@ namespace UnityEngine
 
         public void Stop(bool withChildren = true)
         {
-            foreach (var p in withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this })
+            foreach (var p in Systems(withChildren))
                 if (p.isPlaying) p.stoppedAt = Time.time;
         }
 
         public bool IsAlive(bool withChildren = true)
         {
-            return (withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this }).Any(p => p.AliveSelf());
+            return Systems(withChildren).Any(p => p.AliveSelf());
+        }
+
+        ParticleSystem[] Systems(bool withChildren)
+        {
+            return withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
         }
 
         bool AliveSelf()

@@ -19,24 +19,9 @@ namespace UnityEngine
         public static bool operator ==(Object a, Object b) { return Alive(a) || Alive(b) ? ReferenceEquals(a, b) : true; }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-        public static Object Instantiate(Object original)
-        {
-            var go = original is Component c ? c.gameObject : (GameObject)original;
-            var clone = Engine.Clone(go);
-            return original is Component ? clone.components[go.components.IndexOf((Component)original)] : clone;
-        }
-
-        public static void Destroy(Object obj)
-        {
-            if (obj is GameObject go) Engine.DestroyTree(go);
-            else if (obj is Component c && !(c is Transform)) { c.gameObject.components.Remove(c); c.destroyed = true; }
-        }
-
-        public static void DontDestroyOnLoad(Object obj)
-        {
-            var go = obj is Component c ? c.gameObject : (GameObject)obj;
-            go.transform.root.gameObject.kept = true;
-        }
+        public static Object Instantiate(Object original) { return Engine.Clone((GameObject)original); }
+        public static void Destroy(Object obj) { Engine.DestroyTree((GameObject)obj); }
+        public static void DontDestroyOnLoad(Object obj) { ((GameObject)obj).transform.root.gameObject.kept = true; }
 
         internal object CloneRaw() { return MemberwiseClone(); }
         public override string ToString() { return name; }
@@ -51,12 +36,8 @@ namespace UnityEngine
         public Transform transform { get; private set; }
 
         public GameObject(string name = "New Game Object", params Type[] types)
+            : this(name, types.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform())
         {
-            this.name = name;
-            transform = types.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform();
-            transform.go = this;
-            components.Add(transform);
-            Engine.objects.Add(this);
             foreach (var t in types.Where(t => t != typeof(RectTransform)))
                 AddComponent(t);
         }
@@ -123,11 +104,11 @@ namespace UnityEngine
             return Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
 
-        public void SendMessage(string methodName, object value = null)
+        public void SendMessage(string methodName)
         {
             bool found = false;
             foreach (var mb in components.OfType<MonoBehaviour>().ToList())
-                found |= Engine.Invoke(mb, methodName, value);
+                found |= Engine.Invoke(mb, methodName);
             if (!found) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
     }
