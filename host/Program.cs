@@ -56,9 +56,10 @@ public static class Game
             case "click": Input.QueueMouseButtonUp(0); break;
             case "key": Input.QueueKeyDown(Enum.Parse<KeyCode>(words[1])); break;
             case "send":
-                var target = GameObject.Find(words[1]);
-                if (target) target.SendMessage(words[2]);
-                else Console.WriteLine("no active object " + words[1]);
+                var name = string.Join(" ", words, 1, words.Length - 2);
+                var target = GameObject.Find(name);
+                if (target) target.SendMessage(words[words.Length - 1]);
+                else Console.WriteLine("no active object " + name);
                 break;
             case "dump": Dump(); break;
             default: Console.WriteLine("unknown command: " + line); break;

@@ -37,7 +37,7 @@ namespace PathologicalGames
             instance.SetParent(transform);
             instance.position = pos;
             instance.gameObject.SetActive(true);
-            instance.gameObject.SendMessage("OnSpawned");
+            instance.gameObject.SendMessage("OnSpawned", SendMessageOptions.DontRequireReceiver);
             return instance;
         }
 

@@ -27,6 +27,8 @@ namespace UnityEngine
         public override string ToString() { return name; }
     }
 
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
     public sealed class GameObject : Object
     {
         internal List<Component> components = new List<Component>();
@@ -104,12 +106,12 @@ namespace UnityEngine
             return Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
 
-        public void SendMessage(string methodName)
+        public void SendMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             bool found = false;
             foreach (var mb in components.OfType<MonoBehaviour>().ToList())
                 found |= Engine.Invoke(mb, methodName);
-            if (!found) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            if (!found && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
     }
 
