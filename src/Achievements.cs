@@ -30,8 +30,8 @@ public static class Achievements {
 
     public static void CheckAchievementsCompleted() {
         if (Main.main.player != null) {
-            // Passing 0 changes no progress but still creates the entry if it is missing.
-            Achievements.GetAchievementSave("achiev_02").SetQtde(0);
+            // Creates the entry if it is missing and leaves its progress as it is.
+            Achievements.GetAchievementSave("achiev_02");
             Achievements.GetAchievementSave("achiev_04").SetQtde(Main.main.player.SaveData.TotalStars());
             Achievements.GetAchievementSave("achiev_21").SetQtde(Main.main.player.SaveData.TotalStars());
             // The unlocked-level counts start at 1, hence the minus one; upgrade levels also get

@@ -28,7 +28,7 @@ public class Credits : MonoBehaviour
         Scroll.DOAnchorPos(new Vector3(0,MaxY), CreditsTime, false).SetDelay(2).SetEase(Ease.Linear);
 
         // Ignores time scale, and ends when the 2 s delay and the scroll are done.
-        DOVirtual.DelayedCall(CreditsTime + 2, Completed,true);
+        DOVirtual.DelayedCall(CreditsTime + 2, Completed,true).SetTarget(this);
 
 		Main.main.FadeOutBlack ();
     }
@@ -42,6 +42,7 @@ public class Credits : MonoBehaviour
             if (LoadingScreen.LoadingNow)
                 return;
 
+            this.DOKill();
             Completed();
         }
     }

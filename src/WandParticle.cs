@@ -34,10 +34,11 @@ public class WandParticle : MonoBehaviour
         {
             tokenToKill.transform.DOScale(new Vector3(0, 0, 1), .4f).SetEase(Ease.InBack).OnComplete(() =>
             {
-                // A failed kill lifts the block again; the token stays at scale zero.
+                // A failed kill lifts the block again and brings the token back to full size.
                 if (!tokenToKill.Mata(1, true))
                 {
                     tokenToKill.Blocked = false;
+                    tokenToKill.transform.localScale = Vector3.one;
                 }
             });
 

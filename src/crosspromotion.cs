@@ -32,7 +32,7 @@ public class crosspromotion : MonoBehaviour
 	{
 		if (Closing)
 			CrossGroup.alpha -= Time.deltaTime * 2f;
-		if (CrossGroup.alpha < 0)
+		if (CrossGroup.alpha <= 0)
 			CrossGroup.gameObject.SetActive(false);
 	}
 
@@ -94,7 +94,8 @@ public class crosspromotion : MonoBehaviour
 				WWW imageDownload = new WWW(UpdateUrl + "/avatar/" + _game.AvatarImageName);
 				yield return imageDownload;
 
-				File.WriteAllBytes(imageName, imageDownload.bytes);
+				if (imageDownload.error == null)
+					File.WriteAllBytes(imageName, imageDownload.bytes);
 
 				imageDownload.Dispose();
 			}

@@ -50,6 +50,8 @@ public class crosspromotion_avatar : MonoBehaviour
 			texture = localFile.texture;
 		}
 
+		if (texture == null)
+			yield break;
 		Sprite sprite = Sprite.Create(texture as Texture2D, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
 
 		GameImage.sprite = sprite;

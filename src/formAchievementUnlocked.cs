@@ -30,8 +30,9 @@ public class formAchievementUnlocked : MonoBehaviour {
         labelDescription.text = LocalizationManager.GetTermTranslation(AchievementSave.Name + "_desc");
         Icon.sprite = Main.main.MainConfig.getSprite(AchievementSave.Name);
 
-        // The position is reset first so the slide always starts from off-screen, even if a
-        // previous slide was cut short.
+        // A previous slide is stopped and the position reset first, so the slide always starts
+        // from off-screen and an earlier banner's hide does not cut this one short.
+        transform.GetComponent<RectTransform>().DOKill();
         transform.GetComponent<RectTransform>().anchoredPosition = new Vector2(-294, -136);
         // Both tweens are queued at once; the delay on the second is what keeps them from running
         // together.

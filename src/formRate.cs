@@ -18,12 +18,13 @@ public class formRate : MonoBehaviour {
 
     public void OnEnable() {
         // Pulses the rate button by +0.15 scale forever; OnDisable kills the tween so it does not
-        // keep running on a hidden form.
+        // keep running on a hidden form, and puts the button back to full size.
         btRateNow.transform.DOScale(Vector3.one * 0.15f, 1f).SetRelative().SetEase(Ease.InOutSine).SetLoops(-1, LoopType.Yoyo);
     }
 
     public void OnDisable() {
         btRateNow.transform.DOKill();
+        btRateNow.transform.localScale = Vector3.one;
     }
 
     public void RateNow() {

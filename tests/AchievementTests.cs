@@ -126,8 +126,10 @@ public class AchievementTests : HostTest
         Start("mainmenu");
         var profile = Main.main.player.SaveData;
         profile.UnlockedLevel = 31;
+        Achievements.GetAchievementSave("achiev_02").SetQtde(3);
         Achievements.CheckAchievementsCompleted();
         Assert.Equal(30, Achievements.GetAchievementSave("achiev_06").Qtde);
+        Assert.Equal(3, Achievements.GetAchievementSave("achiev_02").Qtde);
         Assert.Equal(0, Achievements.GetAchievementSave("achiev_20").Qtde);
         profile.GameMode = GameMode.gmChallenge;
         Achievements.CheckAchievementsCompleted();

@@ -116,6 +116,7 @@ public class BoardTests : HostTest
         Wait(1);
         Assert.False(tokens[3].Blocked);
         Assert.True(OnBoard(tokens[3]));
+        Assert.Equal(1, tokens[3].transform.localScale.x);
     }
 
     [Fact]

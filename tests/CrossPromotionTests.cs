@@ -25,6 +25,7 @@ public class CrossPromotionTests : HostTest
         Directory.CreateDirectory(Path.Combine(source, "avatar"));
         File.WriteAllText(Path.Combine(source, "games.txt"), "{\"Games\":[" +
             "{\"Name\":\"River Run\",\"AvatarImageName\":\"river.png\",\"Platforms\":[{\"GamePlatform\":0}]}," +
+            "{\"Name\":\"Lost\",\"AvatarImageName\":\"lost.png\",\"Platforms\":[{\"GamePlatform\":0}]}," +
             "{\"Name\":\"Escape\",\"AvatarImageName\":\"../../escape.png\",\"Platforms\":[{\"GamePlatform\":0}]}]}");
         File.Copy(Path.Combine(shipped, "Avatar", "gem_garden.png"), Path.Combine(source, "avatar", "river.png"));
         return source;
@@ -37,6 +38,7 @@ public class CrossPromotionTests : HostTest
         Wait(0.5f);
         Assert.True(File.Exists(Path.Combine(Data, "crosspromotion", "games.txt")));
         Assert.True(File.Exists(Path.Combine(Data, "crosspromotion", "avatar", "river.png")));
+        Assert.False(File.Exists(Path.Combine(Data, "crosspromotion", "avatar", "lost.png")));
         Assert.False(File.Exists(Path.Combine(Data, "escape.png")));
         Assert.DoesNotContain("escape.png", Printed());
 

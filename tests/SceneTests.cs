@@ -36,6 +36,8 @@ public class SceneTests : HostTest
         Assert.Contains("scene: map", Printed());
         Assert.Equal(string.Empty, LoadingScreen.NeedBackTo);
         Assert.False(LoadingScreen.LoadingNow);
+        Wait(7);
+        Assert.DoesNotContain("scene: mainmenu", Printed());
     }
 
     [Fact]

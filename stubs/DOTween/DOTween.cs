@@ -33,6 +33,7 @@ namespace DG.Tweening
         public Tween SetDelay(float value) { delay = value; return this; }
         public Tween SetLoops(int value, LoopType type = LoopType.Restart) { loops = value; loopType = type; return this; }
         public Tween SetRelative(bool value = true) { relative = value; return this; }
+        public Tween SetTarget(object value) { target = value; return this; }
         public Tween OnComplete(TweenCallback action) { onComplete = action; return this; }
 
         internal void Step(float dt)
