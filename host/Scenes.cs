@@ -238,7 +238,7 @@ public static class Scenes
             var tab = Child<BoardTab>("Tab" + i, root);
             tab.transform.localPosition = new Vector3(100 * i - 200, 0);
             tab.Token = MakeToken(Obj("Token" + i, tab.gameObject), kinds[i], board.TokenSprites[i]);
-            tab.Token.Anexasdoem = tab;
+            tab.Token.AnexadoEm = tab;
             board.TokenList.Add(tab.Token);
         }
         board.TokenList[1].PresoPattern = TokenPattern.Web;

@@ -37,12 +37,12 @@ public class PowerUp3 : MonoBehaviour
         var Token = other.GetComponent<Token>();
         if (!Token.Morrendo && 
             Token.Info.TipoToken != TipoToken.LevelItem &&
-            Token.Anexasdoem != UltimoMatou &&
+            Token.AnexadoEm != UltimoMatou &&
             !Token.Blocked && Token.PodeSerMorto())
         {
             // Set before the kill so that a second trigger on the same tab during the fade does
             // nothing.
-            UltimoMatou = Token.Anexasdoem;
+            UltimoMatou = Token.AnexadoEm;
 
 
             // A plain token with no pattern fades out for one second and is then removed; it is
@@ -56,7 +56,7 @@ public class PowerUp3 : MonoBehaviour
                     Token.Extermina(true);
                 });
             }
-            else if (!Token.Anexasdoem.QuebraSeTiverAlgo(0))
+            else if (!Token.AnexadoEm.QuebraSeTiverAlgo(0))
                 Token.Mata(1, true);
 
             // The explosion and its sound play for every token that passes the checks, whichever

@@ -12,7 +12,7 @@ public class Token : MonoBehaviour {
     public TokenInfo Info = new TokenInfo();
 
     [Header("Runtime")]
-    public BoardTab Anexasdoem;
+    public BoardTab AnexadoEm;
     public TokenPattern PresoPattern;
     public bool Blocked;
     public string BlockedBy = string.Empty;
@@ -57,17 +57,17 @@ public class Token : MonoBehaviour {
     /// takes its place on the tab.
     /// </summary>
     public void Extermina(bool _spawnAoMorrer) {
-        BoardTab tab = Anexasdoem;
+        BoardTab tab = AnexadoEm;
         Board.board.TokenList.Remove(this);
         if (tab && tab.Token == this) {
             tab.Token = null;
         }
-        Anexasdoem = null;
+        AnexadoEm = null;
         PoolManager.Pools["BoardItems"].Despawn(transform);
 
         if (_spawnAoMorrer && tab && SpawnAoMorrer != string.Empty) {
             Token novo = PoolManager.Pools["BoardItems"].Spawn(SpawnAoMorrer, tab.transform.position, Quaternion.identity).GetComponent<Token>();
-            novo.Anexasdoem = tab;
+            novo.AnexadoEm = tab;
             tab.Token = novo;
             Board.board.TokenList.Add(novo);
         }

@@ -51,7 +51,7 @@ public class BoardTests : HostTest
     {
         StartBoard();
         Printed();
-        PowerUp3.Spawn(RockectDirection.Left, tokens[4].Anexasdoem);
+        PowerUp3.Spawn(RockectDirection.Left, tokens[4].AnexadoEm);
         var rocket = GameObject.Find("Rocket(Clone)");
         Wait(2.5f);
         Assert.Equal(4, Printed().Split('\n').Count(l => l == "sound: sfx_rocket_explode"));
@@ -72,9 +72,9 @@ public class BoardTests : HostTest
         tokens[4].Mata(5, false);
         tokens[2].SetBlocked("test");
         tokens[1].PresoPattern = TokenPattern.None;
-        tokens[1].Anexasdoem = tokens[0].Anexasdoem;
+        tokens[1].AnexadoEm = tokens[0].AnexadoEm;
         Printed();
-        PowerUp3.Spawn(RockectDirection.Left, tokens[4].Anexasdoem);
+        PowerUp3.Spawn(RockectDirection.Left, tokens[4].AnexadoEm);
         Wait(2.5f);
         Assert.Single(Printed().Split('\n'), l => l == "sound: sfx_rocket_explode");
         Assert.False(OnBoard(tokens[1]));
@@ -299,13 +299,13 @@ public class BoardTests : HostTest
         Main.main.MainConfig.CheatMode = true;
         foreach (var (key, token, powerUp) in new[] { ("Z", 0, "PowerUp01"), ("X", 1, "PowerUp03A"), ("C", 2, "PowerUp03B"), ("V", 4, "PowerUp04") })
         {
-            var tab = tokens[token].Anexasdoem;
+            var tab = tokens[token].AnexadoEm;
             Board.board.TokenEmFoco = tokens[token];
             Run("key " + key, "wait 1.2");
             Assert.False(OnBoard(tokens[token]));
             Assert.Equal(powerUp + "(Clone)", tab.Token.name);
             Assert.True(OnBoard(tab.Token));
-            Assert.Same(tab, tab.Token.Anexasdoem);
+            Assert.Same(tab, tab.Token.AnexadoEm);
         }
     }
 }
