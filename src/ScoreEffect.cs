@@ -71,7 +71,7 @@ public class ScoreEffect : MonoBehaviour
         // at 1.5 s, before the rise stops.
         transform.DOLocalMoveY(-50, 2f).SetRelative().OnComplete(() =>
         {
-            Some();
+            Despawn();
         });
 
         label.transform.DOScale(Vector3.one, .5f).SetEase(Ease.OutBack).SetDelay(.1f);
@@ -79,7 +79,7 @@ public class ScoreEffect : MonoBehaviour
         DOTween.ToAlpha(() => label.color, x => label.color = x, 0, 0.8f).SetDelay(0.7f);
     }
 
-    void Some()
+    void Despawn()
     {
         PoolManager.Pools["BoardItems"].Despawn(transform);
     }

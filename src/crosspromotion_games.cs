@@ -63,10 +63,10 @@ public class crosspromotion_games : MonoBehaviour
         }
 
         JsonUtility.FromJsonOverwrite(_loadData, Games);
-        GreateGameListAvatars();
+        CreateGameListAvatars();
     }
 
-    private void GreateGameListAvatars()
+    private void CreateGameListAvatars()
     {
         for (int i = Games.Games.Count - 1; i >= 0; i--)
         {
