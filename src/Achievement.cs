@@ -63,7 +63,6 @@ public class Achievement : MonoBehaviour {
             labelTitle.text = LocalizationManager.GetTermTranslation(AchievementName);
             labelDescription.text = LocalizationManager.GetTermTranslation(AchievementName + "_desc");
 
-            Check.gameObject.SetActive(AchievementSave.Completed);
             Check.gameObject.SetActive(this.AchievementSave.Completed);
             // Incomplete achievements get a dimmed, semi-transparent icon.
             Image.color = this.AchievementSave.Completed ? Color.white : new Color(0.25f, 0.25f, 0.25f, 0.4f);

@@ -169,7 +169,6 @@ public class crosspromotion_games : MonoBehaviour
                 _avatar.transform.DOScale(Vector3.one, 0.5f);
                 _avatar.transform.DOLocalMove(new Vector3(167, -92, 0), 0.5f);
                 _avatar.GetComponent<CanvasGroup>().DOFade(1f, 0.5f);
-                _avatar.GetComponent<CanvasGroup>().DOFade(1f, 0.5f);
                 _avatar.transform.DOLocalRotate(Vector3.zero, 0.5f);
                 _avatar.GetComponent<RectTransform>().SetSiblingIndex(Games.Games.Count + 1);
             }
