@@ -61,7 +61,7 @@ public class PowerUp3 : MonoBehaviour
 
             // The explosion and its sound play for every token that passes the checks, whichever
             // branch removed it.
-            PathologicalGames.PoolManager.Pools["BoardItems"].Spawn("ExplodePowerUp2", Token.transform.position, Quaternion.identity);
+            PoolManager.Pools["BoardItems"].Spawn("ExplodePowerUp2", Token.transform.position, Quaternion.identity);
             MasterAudio.PlaySound("sfx_rocket_explode");
 
         }
@@ -131,7 +131,6 @@ public class PowerUp3 : MonoBehaviour
     public static void Spawn(RockectDirection _direction, BoardTab tab)
     {
         // Takes a pooled rocket at the tab's position and launches it straight away.
-        var Pup = PoolManager.Pools["BoardItems"].Spawn("Rocket", tab.transform.position, Quaternion.identity).GetComponent<PowerUp3>();
-        Pup.Fly(_direction);
+        PoolManager.Pools["BoardItems"].Spawn("Rocket", tab.transform.position, Quaternion.identity).GetComponent<PowerUp3>().Fly(_direction);
     }
 }

@@ -75,8 +75,7 @@ public class crosspromotion : MonoBehaviour
 		WWW www = new WWW(UpdateUrl + "games.txt");
 		yield return www;
 
-		string _loadData = www.text;
-		JsonUtility.FromJsonOverwrite(_loadData, Games);
+		JsonUtility.FromJsonOverwrite(www.text, Games);
 		string fullPath = Path.Combine(Application.persistentDataPath, "crosspromotion/games.txt");
 		File.WriteAllBytes(fullPath, www.bytes);
 
